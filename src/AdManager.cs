@@ -117,6 +117,7 @@ public class AdManager : MonoBehaviour {
                 useADSDK = false;
                 break;
             case ADChannel.Admob:
+                AdSDK = new AdmobSdk();
                 AdSDK.SetParams();
                 AdSDK.channelID = TgAdchannelID;
                AdSDK.debugModel = debugModel;

@@ -39,6 +39,13 @@ namespace com.SoltaRix.game
             transform.localScale = localScale;
         }
 
+        public static void AddLocalPositionX(this Transform transform, float x)
+        {
+            Vector3 localPosition = transform.localPosition;
+            localPosition.x += x;
+            transform.localPosition = localPosition;
+        }
+
         public static void FitScreen(this Transform transform, bool isLeft = true)
         {
             if (screenRatio == 0)

@@ -682,8 +682,7 @@ namespace com.SoltaRix.gang {
         /// <summary>
         /// Splits the leftover bonus evenly over the tiles left; integer division drops the
         /// remainder, so 100 across 3 tiles adds 33 each and leaves 1 on the display. With no tiles
-        /// left, the whole bonus is set as one step but is never added, because the loop does not
-        /// run.
+        /// left, the whole bonus is added as one step.
         /// </summary>
         private IEnumerator DeleteLeaveStar() {
             int count = m_LeaveStarList.Count;
@@ -693,6 +692,7 @@ namespace com.SoltaRix.gang {
                 stepScore = allReward / count;
             } else {
                 stepScore = allReward;
+                m_DataManager.CurrScore += stepScore;
             }
 
             //逐个消除剩余星星
