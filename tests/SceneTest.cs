@@ -98,6 +98,21 @@ namespace Tests
             return rows;
         }
 
+        // Yellow rows 0-4 of column 3, and red all up column 0, on a board with no other group.
+        protected static string[] Groups()
+        {
+            string[] rows = Checkered();
+            for (int i = 0; i < 10; i++)
+            {
+                With(rows, i, 0, 'R');
+                if (i < 5)
+                {
+                    With(rows, i, 3, 'Y');
+                }
+            }
+            return rows;
+        }
+
         protected static string[] With(string[] rows, int row, int col, char letter)
         {
             char[] line = rows[9 - row].ToCharArray();

@@ -8,7 +8,7 @@ namespace UnityEngine
 {
     public static class Time
     {
-        internal static float s_Time;
+        internal static double s_Time;
         internal static int s_Frame;
 
         public static float timeScale = 1;
@@ -221,7 +221,7 @@ namespace UnityEngine
     public sealed class ParticleSystem : Component
     {
         private const float k_Lifetime = 0.5f;
-        private float m_StopAt = -1;
+        private double m_StopAt = -1;
 
         public void Play()
         {

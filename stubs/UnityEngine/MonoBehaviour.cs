@@ -24,7 +24,7 @@ namespace UnityEngine
             public MonoBehaviour owner;
             public IEnumerator body;
             public object wait;
-            public float resumeAt;
+            public double resumeAt;
             public int frame;
             public bool stopped;
         }
@@ -33,7 +33,7 @@ namespace UnityEngine
         {
             public MonoBehaviour owner;
             public string method;
-            public float due;
+            public double due;
             public int frame;
         }
 
