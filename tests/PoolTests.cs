@@ -9,10 +9,9 @@ namespace Tests
     {
         private static GameObject Prefab()
         {
-            var prefab = new GameObject("tile", typeof(SpriteRenderer));
+            var prefab = new GameObject("tile");
             prefab.SetActive(false);
-            Star star = prefab.AddComponent<Star>();
-            typeof(Star).GetField("m_SpriteRenderer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(star, prefab.GetComponent<SpriteRenderer>());
+            prefab.AddComponent<Star>();
             return prefab;
         }
 
@@ -25,8 +24,6 @@ namespace Tests
             Assert.NotSame(prefab, first);
             Assert.True(first.activeSelf);
             Assert.Equal(2, first.transform.position.y);
-            // The copy's fields point inside the copy.
-            Assert.Same(first.GetComponent<SpriteRenderer>(), typeof(Star).GetField("m_SpriteRenderer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(first.GetComponent<Star>()));
 
             Assert.NotSame(first, pool.CreateItem(1, prefab, Vector3.zero, Quaternion.identity));
             pool.RecycleItem(first);

@@ -32,11 +32,6 @@ namespace UnityEngine
         {
             return new Vector3(v.x, v.y, 0);
         }
-
-        public override string ToString()
-        {
-            return string.Format("({0:F2}, {1:F2})", x, y);
-        }
     }
 
     public struct Vector3
@@ -160,11 +155,6 @@ namespace UnityEngine
         private static byte Blend(byte from, byte to, float t)
         {
             return (byte)Mathf.Lerp(from, to, t);
-        }
-
-        public override string ToString()
-        {
-            return string.Format("RGBA({0}, {1}, {2}, {3})", r, g, b, a);
         }
     }
 
