@@ -61,6 +61,7 @@ namespace UnityEngine
             GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
             var map = new Dictionary<Object, Object>();
             GameObject copy = Copy(source, map);
+            copy.name += "(Clone)";
             foreach (Object o in map.Values)
             {
                 Remap(o, map);
@@ -85,7 +86,7 @@ namespace UnityEngine
         private static GameObject Copy(GameObject source, Dictionary<Object, Object> map)
         {
             Transform t = source.transform is RectTransform ? new RectTransform() : new Transform();
-            var copy = new GameObject(source.name + (source.transform.m_Parent == null ? "(Clone)" : ""), t);
+            var copy = new GameObject(source.name, t);
             copy.m_ActiveSelf = source.m_ActiveSelf;
             t.m_LocalPosition = source.transform.m_LocalPosition;
             t.localRotation = source.transform.localRotation;
