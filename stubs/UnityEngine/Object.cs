@@ -279,12 +279,15 @@ namespace UnityEngine
             foreach (Component c in m_Components)
             {
                 var behaviour = c as MonoBehaviour;
-                if (behaviour != null && behaviour.m_Awoken)
+                if (behaviour != null)
                 {
-                    behaviour.Send("OnDestroy");
+                    if (behaviour.m_Awoken)
+                    {
+                        behaviour.Send("OnDestroy");
+                    }
+                    MonoBehaviour.s_All.Remove(behaviour);
                 }
                 c.m_Destroyed = true;
-                MonoBehaviour.s_All.Remove(behaviour);
             }
             m_Destroyed = true;
             s_All.Remove(this);
