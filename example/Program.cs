@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using UnityEngine;
 
 namespace Example
@@ -30,7 +29,6 @@ namespace Example
                     return;
                 }
             }
-            PlayerPrefs.path = Path.Combine(AppContext.BaseDirectory, "PlayerPrefs.txt");
 
             var host = new Host(adTestScreen);
             string line;

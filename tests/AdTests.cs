@@ -20,7 +20,8 @@ namespace Tests
             manager.useADSDK = useADSDK;
             go.SetActive(true);
             Listen(manager);
-            PlayerLoop.Frame(1f / 60);
+            // Start preloads; the results come a frame later.
+            PlayerLoop.Run(2f / 60, 1f / 60);
             return manager;
         }
 
@@ -44,6 +45,7 @@ namespace Tests
 
             m_Calls.Clear();
             manager.ShowRewardAd();
+            PlayerLoop.Frame(1f / 60);
             Assert.Equal(new[] { "shown", "rewarded", "closed" }, m_Calls);
             // The callbacks are one-shot: a close clears them.
             Assert.Null(manager.onAdClose);
@@ -59,6 +61,7 @@ namespace Tests
             m_Calls.Clear();
             Assert.True(manager.CouldShowPageAd());
             manager.ShowPageAd();
+            PlayerLoop.Frame(1f / 60);
             Assert.Equal(new[] { "shown", "closed" }, m_Calls);
             Assert.False(manager.CouldShowVideoAd());
         }
@@ -98,19 +101,19 @@ namespace Tests
             {
                 StartHost(adTestScreen: true);
                 Admob ad = Admob.Instance();
-                Assert.Contains("true~~~~onRewardedVideoEvent---onAdLoaded", Do("click showRewardVideo", "show"));
+                Assert.Contains("true~~~~onRewardedVideoEvent---onAdLoaded", Do("click showRewardVideo", "wait 0.1", "show"));
                 Assert.True(ad.isRewardedVideoReady());
-                Assert.Contains("~~~~onRewardedVideoEvent---onAdClosed", Do("click showRewardVideo", "show"));
+                Assert.Contains("~~~~onRewardedVideoEvent---onAdClosed", Do("click showRewardVideo", "wait 0.1", "show"));
                 Assert.False(ad.isRewardedVideoReady());
 
                 // A loaded interstitial is shown at once.
-                Assert.Contains("true~~~handler onAdmobEvent---onAdLoaded", Do("click showInterstitial", "show"));
+                Assert.Contains("Text: ~~~handler onAdmobEvent---onAdClosed", Do("click showInterstitial", "wait 0.1", "show"));
                 Assert.False(ad.isInterstitialReady());
 
                 Assert.Contains("banner defaultBanner", Do("click showbanner", "show"));
-                Assert.Contains("true~~~handler onAdmobBannerEvent---onAdLoaded", Do("click removebanner", "click showbannerABS", "show"));
+                Assert.Contains("true~~~handler onAdmobBannerEvent---onAdLoaded", Do("click removebanner", "click showbannerABS", "wait 0.1", "show"));
                 Assert.DoesNotContain("banner defaultBanner", Do("click removebanner", "show"));
-                Assert.Contains("true~~~onAdmobNativeBannerEvent---onAdLoaded", Do("click showNative", "show"));
+                Assert.Contains("true~~~onAdmobNativeBannerEvent---onAdLoaded", Do("click showNative", "wait 0.1", "show"));
                 Assert.Contains("native banner defaultNativeBanner", Do("click showNativeABS", "show"));
                 Assert.DoesNotContain("native banner", Do("click removeNative", "show"));
 

@@ -59,7 +59,7 @@ namespace Tests
 
             var events = new List<string>();
             admob.Admob.Instance().interstitialEventHandler += (name, msg) => events.Add(name);
-            string menu = Do("click Back", "click Confirm", "show");
+            string menu = Do("click Back", "click Confirm", "wait 0.1", "show");
             Assert.Contains("onAdClosed", events);
             Assert.Contains("button Start", menu);
             Assert.DoesNotContain("Tip:", menu);

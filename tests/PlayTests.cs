@@ -83,6 +83,19 @@ namespace Tests
             Do("tap 1 1", "wait 2");
             Assert.Equal(45, Score);
             Assert.Equal(2, string.Concat(host.Board()).Count(c => c == 'P'));
+
+            // Four pairs, the last beside the cells that the yellow pair left: tiles already
+            // cleared are not counted again.
+            Restart();
+            StartPlaying();
+            rows = Checkered();
+            foreach (var (row, col, letter) in new[] { (0, 1, 'P'), (1, 1, 'P'), (8, 1, 'Y'), (9, 1, 'Y'), (8, 0, 'Y'), (9, 0, 'Y'), (0, 0, 'R'), (1, 0, 'R') })
+            {
+                With(rows, row, col, letter);
+            }
+            Paint(rows);
+            Do("tap 0 1", "wait 2", "tap 7 1", "wait 2", "tap 0 0", "wait 2", "tap 6 0", "wait 2");
+            Assert.Equal(80, Score);
         }
 
         [Fact]
@@ -160,9 +173,8 @@ namespace Tests
             Assert.Equal(20, Score);
             Assert.Contains("LeaveNum: 98\n", Do("show"));
             Do("wait 8.5");
-            // The closed video is loaded again at once.
-            Assert.Equal(new[] { "onAdOpened", "onRewarded", "onAdClosed" }, events.Where(e => e != "onAdLoaded"));
-            Assert.Equal("onAdLoaded", events[2]);
+            // The closed video is loaded again.
+            Assert.Equal(new[] { "onAdOpened", "onRewarded", "onAdClosed", "onAdLoaded" }, events);
             string over = Do("show");
             Assert.Contains("FinalScore: 20\n", over);
             Assert.Contains("FinalBest: 20\n", over);

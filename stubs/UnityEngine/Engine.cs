@@ -76,11 +76,12 @@ namespace UnityEngine
     /// </summary>
     public static class PlayerPrefs
     {
-        private static string s_Path;
+        private static string s_Path = Path.Combine(AppContext.BaseDirectory, "PlayerPrefs.txt");
         private static Dictionary<string, int> s_Values;
 
         /// <summary>
-        /// The file the settings are kept in, named by the host; not a Unity member.
+        /// The file the settings are kept in: PlayerPrefs.txt beside the build output unless set;
+        /// not a Unity member.
         /// </summary>
         public static string path
         {

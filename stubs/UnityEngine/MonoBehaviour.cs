@@ -160,8 +160,8 @@ namespace UnityEngine
     public static class PlayerLoop
     {
         /// <summary>
-        /// One frame: Start, due Invokes, Update, coroutines, OnGUI, end-of-frame coroutines, then
-        /// the one-frame input is cleared.
+        /// One frame: Start, the AdMob plug-in's results, due Invokes, Update, coroutines, OnGUI,
+        /// end-of-frame coroutines, then the one-frame input is cleared.
         /// </summary>
         public static void Frame(float length)
         {
@@ -177,6 +177,7 @@ namespace UnityEngine
                     b.Send("Start");
                 }
             }
+            admob.Admob.s_Instance?.Deliver();
             foreach (MonoBehaviour.Invocation call in MonoBehaviour.s_Invocations.ToArray())
             {
                 if (call.frame < Time.s_Frame && call.due <= Time.s_Time)

@@ -1,6 +1,8 @@
-// Stand-in for the AdMob plug-in: no network and no ad is drawn. A load makes that ad ready and
-// raises onAdLoaded; showing a ready ad raises its events and uses it up; banners are kept by name
-// while they show.
+// Stand-in for the AdMob plug-in: no network and no ad is drawn. As with the plug-in, no result
+// comes inside the call: each waits in one queue that the player loop empties on the next frame.
+// A load makes that ad ready and raises onAdLoaded; showing a ready ad uses it up and raises its
+// events; banners are kept by name while they show, and raise onAdLoaded.
+using System;
 using System.Collections.Generic;
 
 namespace admob
@@ -44,6 +46,7 @@ namespace admob
 
         private bool m_InterstitialReady;
         private bool m_RewardedVideoReady;
+        private readonly List<KeyValuePair<int, Action>> m_Pending = new List<KeyValuePair<int, Action>>();
 
         /// <summary>
         /// The names of the banners and native banners that show.
@@ -65,6 +68,23 @@ namespace admob
             return s_Instance;
         }
 
+        private void Later(Action result)
+        {
+            m_Pending.Add(new KeyValuePair<int, Action>(UnityEngine.Time.s_Frame, result));
+        }
+
+        /// <summary>
+        /// Raises, for the player loop, the results of the calls made before this frame.
+        /// </summary>
+        internal void Deliver()
+        {
+            foreach (KeyValuePair<int, Action> result in m_Pending.FindAll(r => r.Key < UnityEngine.Time.s_Frame))
+            {
+                m_Pending.Remove(result);
+                result.Value();
+            }
+        }
+
         public void initSDK(string appID)
         {
         }
@@ -75,8 +95,11 @@ namespace admob
 
         public void loadInterstitial()
         {
-            m_InterstitialReady = true;
-            interstitialEventHandler?.Invoke(AdmobEvent.onAdLoaded, string.Empty);
+            Later(() =>
+            {
+                m_InterstitialReady = true;
+                interstitialEventHandler?.Invoke(AdmobEvent.onAdLoaded, string.Empty);
+            });
         }
 
         public bool isInterstitialReady()
@@ -89,15 +112,21 @@ namespace admob
             if (m_InterstitialReady)
             {
                 m_InterstitialReady = false;
-                interstitialEventHandler?.Invoke(AdmobEvent.onAdOpened, string.Empty);
-                interstitialEventHandler?.Invoke(AdmobEvent.onAdClosed, string.Empty);
+                Later(() =>
+                {
+                    interstitialEventHandler?.Invoke(AdmobEvent.onAdOpened, string.Empty);
+                    interstitialEventHandler?.Invoke(AdmobEvent.onAdClosed, string.Empty);
+                });
             }
         }
 
         public void loadRewardedVideo(string rewardedVideoID)
         {
-            m_RewardedVideoReady = true;
-            rewardedVideoEventHandler?.Invoke(AdmobEvent.onAdLoaded, string.Empty);
+            Later(() =>
+            {
+                m_RewardedVideoReady = true;
+                rewardedVideoEventHandler?.Invoke(AdmobEvent.onAdLoaded, string.Empty);
+            });
         }
 
         public bool isRewardedVideoReady()
@@ -110,9 +139,12 @@ namespace admob
             if (m_RewardedVideoReady)
             {
                 m_RewardedVideoReady = false;
-                rewardedVideoEventHandler?.Invoke(AdmobEvent.onAdOpened, string.Empty);
-                rewardedVideoEventHandler?.Invoke(AdmobEvent.onRewarded, "1");
-                rewardedVideoEventHandler?.Invoke(AdmobEvent.onAdClosed, string.Empty);
+                Later(() =>
+                {
+                    rewardedVideoEventHandler?.Invoke(AdmobEvent.onAdOpened, string.Empty);
+                    rewardedVideoEventHandler?.Invoke(AdmobEvent.onRewarded, "1");
+                    rewardedVideoEventHandler?.Invoke(AdmobEvent.onAdClosed, string.Empty);
+                });
             }
         }
 
@@ -129,7 +161,7 @@ namespace admob
         private void ShowBanner(string instanceName)
         {
             banners.Add(instanceName);
-            bannerEventHandler?.Invoke(AdmobEvent.onAdLoaded, string.Empty);
+            Later(() => bannerEventHandler?.Invoke(AdmobEvent.onAdLoaded, string.Empty));
         }
 
         public void removeBanner(string instanceName)
@@ -150,7 +182,7 @@ namespace admob
         private void ShowNativeBanner(string instanceName)
         {
             nativeBanners.Add(instanceName);
-            nativeBannerEventHandler?.Invoke(AdmobEvent.onAdLoaded, string.Empty);
+            Later(() => nativeBannerEventHandler?.Invoke(AdmobEvent.onAdLoaded, string.Empty));
         }
 
         public void removeNativeBanner(string instanceName)

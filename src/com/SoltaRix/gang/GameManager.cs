@@ -356,7 +356,7 @@ namespace com.SoltaRix.gang {
                     nearGo = m_StarMatrix[index_i + 1, index_j];
 
 
-                    if (nearGo
+                    if (nearGo && nearGo.activeSelf
                        && !nearGo.GetComponent<Star>().selected
                        && nearGo.GetComponent<Star>().color == starCom.color) {
                         queue.Enqueue(m_StarMatrix[index_i + 1, index_j]);
@@ -368,7 +368,7 @@ namespace com.SoltaRix.gang {
                     nearGo = m_StarMatrix[index_i - 1, index_j];
 
 
-                    if (nearGo
+                    if (nearGo && nearGo.activeSelf
                        && !nearGo.GetComponent<Star>().selected
                        && nearGo.GetComponent<Star>().color == starCom.color) {
                         queue.Enqueue(m_StarMatrix[index_i - 1, index_j]);
@@ -379,7 +379,7 @@ namespace com.SoltaRix.gang {
 
                     nearGo = m_StarMatrix[index_i, index_j - 1];
 
-                    if (nearGo
+                    if (nearGo && nearGo.activeSelf
                        && !nearGo.GetComponent<Star>().selected
                        && nearGo.GetComponent<Star>().color == starCom.color) {
                         queue.Enqueue(m_StarMatrix[index_i, index_j - 1]);
@@ -390,7 +390,7 @@ namespace com.SoltaRix.gang {
 
                     nearGo = m_StarMatrix[index_i, index_j + 1];
 
-                    if (nearGo
+                    if (nearGo && nearGo.activeSelf
                        && !nearGo.GetComponent<Star>().selected
                        && nearGo.GetComponent<Star>().color == starCom.color) {
                         queue.Enqueue(m_StarMatrix[index_i, index_j + 1]);
