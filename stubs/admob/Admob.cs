@@ -78,11 +78,11 @@ namespace admob
         /// </summary>
         internal void Deliver()
         {
-            foreach (KeyValuePair<int, Action> result in m_Pending.FindAll(r => r.Key < UnityEngine.Time.s_Frame))
-            {
-                m_Pending.Remove(result);
-                result.Value();
-            }
+            Predicate<KeyValuePair<int, Action>> due = r => r.Key < UnityEngine.Time.s_Frame;
+            List<KeyValuePair<int, Action>> results = m_Pending.FindAll(due);
+            // Results that these raise are queued for the next frame.
+            m_Pending.RemoveAll(due);
+            results.ForEach(r => r.Value());
         }
 
         public void initSDK(string appID)
