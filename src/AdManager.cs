@@ -78,6 +78,7 @@ public class AdManager : MonoBehaviour {
         if (Instance != null)
         {
             DestroyImmediate(gameObject);
+            return;
         }
         else
         {

@@ -25,6 +25,18 @@ public class AdmobDemo : MonoBehaviour {
 
 		InitAdmob();
 	}
+	// The ad singleton outlives this screen, so its handlers are removed with it.
+	void OnDestroy () {
+		if (m_Admob == null)
+		{
+			return;
+		}
+
+		m_Admob.bannerEventHandler -= onBannerEvent;
+		m_Admob.interstitialEventHandler -= onInterstitialEvent;
+		m_Admob.rewardedVideoEventHandler -= onRewardedVideoEvent;
+		m_Admob.nativeBannerEventHandler -= onNativeBannerEvent;
+	}
 	// Update is called once per frame
 	void Update () {
 		if (Input.GetKeyUp(KeyCode.Escape))
@@ -45,6 +57,7 @@ public class AdmobDemo : MonoBehaviour {
 			bannerID = "YOUR_ADMOB_BANNER_ID_1";
 			interstitialID = "YOUR_ADMOB_INTERSTITIAL_ID_1";
 			videoID = "YOUR_ADMOB_REWARDED_ID_1";
+			nativeBannerID = "YOUR_ADMOB_NATIVE_BANNER_ID_1";
 		}
 		else if(PlatformTool.IsAndroid)
 		{
@@ -52,6 +65,7 @@ public class AdmobDemo : MonoBehaviour {
 			bannerID = "YOUR_ADMOB_BANNER_ID_1";
 			interstitialID = "YOUR_ADMOB_INTERSTITIAL_ID_1";
 			videoID = "YOUR_ADMOB_REWARDED_ID_1";
+			nativeBannerID = "YOUR_ADMOB_NATIVE_BANNER_ID_1";
 		}
 
 		

@@ -31,6 +31,19 @@ public class CallAdmob : MonoBehaviour {
     {
 		initAdmob();
     }
+    // The handlers go with this object, so a later instance does not find them still subscribed.
+    void OnDestroy()
+    {
+        if (ad == null)
+        {
+            return;
+        }
+
+        ad.bannerEventHandler -= onBannerEvent;
+        ad.interstitialEventHandler -= onInterstitialEvent;
+        ad.rewardedVideoEventHandler -= onRewardedVideoEvent;
+        ad.nativeBannerEventHandler -= onNativeBannerEvent;
+    }
     void initAdmob ()
 	{
 		// AdMob
@@ -42,6 +55,7 @@ public class CallAdmob : MonoBehaviour {
 			bannerID = "YOUR_ADMOB_BANNER_ID_2";
 			interstitialID = "YOUR_ADMOB_INTERSTITIAL_ID_2";
 			rewardedVideoID = "YOUR_ADMOB_REWARDED_ID_2";
+			nativeBannerID = "YOUR_ADMOB_NATIVE_BANNER_ID_2";
 		}
 		else if (PlatformTool.IsAndroid)
 		{
@@ -49,6 +63,7 @@ public class CallAdmob : MonoBehaviour {
 			bannerID = "YOUR_ADMOB_BANNER_ID_1";
 			interstitialID = "YOUR_ADMOB_INTERSTITIAL_ID_1";
 			rewardedVideoID = "YOUR_ADMOB_REWARDED_ID_1";
+			nativeBannerID = "YOUR_ADMOB_NATIVE_BANNER_ID_1";
 		}
 		
 		
@@ -58,6 +73,7 @@ public class CallAdmob : MonoBehaviour {
         ad.bannerEventHandler += onBannerEvent;
         ad.interstitialEventHandler += onInterstitialEvent;
         ad.rewardedVideoEventHandler += onRewardedVideoEvent;
+        ad.nativeBannerEventHandler += onNativeBannerEvent;
 
         ad.initSDK(appID);
         ad.initAdmob(bannerID, interstitialID);

@@ -54,8 +54,8 @@ public class Gradient : BaseMeshEffect
         {
             UIVertex uiVertex = vertexList[i];
             // Height within the span sets the blend. With bottom 0 and top 100, a vertex at 25
-            // sits a quarter of the way from bottomColor to topColor.
-            uiVertex.color = Color32.Lerp(bottomColor, topColor, (uiVertex.position.y - bottomY) / height);
+            // sits a quarter of the way from bottomColor to topColor. A flat span takes bottomColor.
+            uiVertex.color = Color32.Lerp(bottomColor, topColor, height > 0 ? (uiVertex.position.y - bottomY) / height : 0);
             vertexList[i] = uiVertex;
         }
     }

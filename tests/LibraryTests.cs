@@ -68,7 +68,8 @@ namespace Tests
             Assert.Equal(4, t.localPosition.x);
             Assert.Equal(6, t.position.y);
             t.SetLocalTrans();
-            Assert.Equal(1, t.localPosition.x);
+            Assert.Equal(0, t.localPosition.x);
+            Assert.Equal(1, t.position.y);
 
             FieldInfo ratio = typeof(TransformExtension).GetField("screenRatio", BindingFlags.NonPublic | BindingFlags.Static);
             FieldInfo offset = typeof(TransformExtension).GetField("offset", BindingFlags.NonPublic | BindingFlags.Static);
@@ -77,16 +78,16 @@ namespace Tests
                 Screen.width = 2436;
                 Screen.height = 1125;
                 t.FitScreen();
-                Assert.Equal(133, t.localPosition.x);
+                Assert.Equal(132, t.localPosition.x);
                 t.FitScreen(false);
-                Assert.Equal(1, t.localPosition.x);
+                Assert.Equal(0, t.localPosition.x);
 
                 ratio.SetValue(null, 0f);
                 offset.SetValue(null, 132f);
                 Screen.width = 1920;
                 Screen.height = 1080;
                 t.FitScreen();
-                Assert.Equal(1, t.localPosition.x);
+                Assert.Equal(0, t.localPosition.x);
             }
             finally
             {

@@ -116,6 +116,12 @@ namespace Tests
             Do("tap 7 0", "wait 3");
             Assert.Equal(500, Score);
             Assert.DoesNotContain('R', string.Concat(host.Board()).ToUpperInvariant());
+
+            // A group still selected when the game is left is taken whole in the next one.
+            Do("tap 0 2", "click Back", "click Confirm", "click Start", "wait 6");
+            Paint(Enumerable.Repeat("GGGGGGGGGG", 10).ToArray());
+            Do("tap 0 0");
+            Assert.Equal(100, string.Concat(host.Board()).Count(c => c == 'g'));
         }
 
         [Fact]

@@ -13,8 +13,8 @@ namespace com.SoltaRix.game
 
         public static void SetLocalTrans(this Transform transform)
         {
-            // Resets to the origin using Vector3.one as the position and scale, with no rotation.
-            SetLocalTrans(transform, Vector3.one, Quaternion.identity, Vector3.one);
+            // Resets to the origin, with no rotation and a scale of one.
+            SetLocalTrans(transform, Vector3.zero, Quaternion.identity, Vector3.one);
         }
 
         public static void SetLocalTrans(this Transform transform, Transform parent, Vector3 localPosition, Quaternion localRotation, Vector3 localScale)

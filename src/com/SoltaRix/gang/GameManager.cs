@@ -146,6 +146,10 @@ namespace com.SoltaRix.gang {
         private void OnInit() {
             b_IsPass = false;
             m_LeaveStarList.Clear();
+            // Tiles still selected go back to the pool unmarked, so the flood fill takes them again.
+            foreach (GameObject selectedStar in m_SelectedStarList) {
+                selectedStar.GetComponent<Star>().selected = false;
+            }
             m_SelectedStarList.Clear();
            
             m_StarMatrix = new GameObject[RowNum, ColNum];
@@ -465,6 +469,7 @@ namespace com.SoltaRix.gang {
                 //否则修改选择的物体不为被选择状态
                 for (int i = 0; i < num; i++) {
                     GameObject s = m_SelectedStarList.Dequeue();
+                    s.transform.localScale = m_StarLocalScale;
                     s.GetComponent<Star>().selected = false;
                 }
                 m_SelectedStarList.Clear();

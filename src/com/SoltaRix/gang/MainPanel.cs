@@ -184,10 +184,12 @@ namespace com.SoltaRix.gang
             {
                 LeanTween.cancel(m_ScoreTip.gameObject);
                 LeanTween.cancel(m_ScoreTipBg.gameObject);
+                LeanTween.cancel(m_ScoreTipLabel.gameObject);
             }
 
             m_ScoreTip.color = new Color32(255, 255, 255, 255);
             m_ScoreTipBg.color = new Color32(255, 255, 255, 255);
+            m_ScoreTipLabel.color = new Color32(255, 255, 255, 255);
 
             // This adds the points to CurrScore as well as showing them. Each call therefore
             // changes the score.
@@ -197,6 +199,7 @@ namespace com.SoltaRix.gang
             SetScoreInfo();
 
             LeanTween.alphaText(m_ScoreTip.rectTransform, 0, 3f);
+            LeanTween.alphaText(m_ScoreTipLabel.rectTransform, 0, 3f);
             LeanTween.alpha(m_ScoreTipBg.rectTransform, 0, 3f);
         }
 
