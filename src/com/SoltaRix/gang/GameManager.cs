@@ -520,7 +520,7 @@ namespace com.SoltaRix.gang {
                             n++;
                             firstI++;
                             // Stops at the top row so the index never passes RowNum - 1.
-                            if (firstI > 9) {
+                            if (firstI > RowNum - 1) {
                                 break;
                             }
                         }
@@ -566,15 +566,15 @@ namespace com.SoltaRix.gang {
                     while (m_StarMatrix[0, firstJ] == null || !m_StarMatrix[0, firstJ].activeSelf) {
                         n++;
                         firstJ++;
-                        if (firstJ > 9) {
+                        if (firstJ > ColNum - 1) {
                             break;
                         }
                     }
 
                     // Every row of the columns to the right moves left by n, so whole columns
                     // close the gap together.
-                    for (int px = 0; px < 10; px++) {
-                        for (int py = j + n; py < 10; py++) {
+                    for (int px = 0; px < RowNum; px++) {
+                        for (int py = j + n; py < ColNum; py++) {
                             if (m_StarMatrix[px, py] != null && m_StarMatrix[px, py].activeSelf) {
                                 m_StarMatrix[px, py - n] = m_StarMatrix[px, py];
                                 GameObject go = m_StarMatrix[px, py - n];
@@ -867,8 +867,8 @@ namespace com.SoltaRix.gang {
             blackPoint = blackBg.transform.position;
 
             //获取方格子大小
-            squareSizeX = blackBg.size.x / 10;
-            squareSizeY = blackBg.size.y / 10;
+            squareSizeX = blackBg.size.x / ColNum;
+            squareSizeY = blackBg.size.y / RowNum;
             Debug.Log($"halfBalckSizeX={halfBlackSizeX},halfBlackSizeY={halfBlackSizeY},blackX={blackPoint.x},blackY={blackPoint.y},squareSizeX={squareSizeX},squareSizeY={squareSizeY}");
         }
 
@@ -894,8 +894,8 @@ namespace com.SoltaRix.gang {
         private Vector2 GetPositionByIndex(int i, int j) {
             // Cell centre: the board's left or bottom edge, plus half a cell, plus the index times
             // the cell size. Row 0 is therefore the bottom row.
-            float x = -halfBlackSizeX + squareSizeX / 2 + halfBlackSizeX * 2 / 10 * j + blackPoint.x;
-            float y = -halfBlackSizeY + squareSizeY / 2 + halfBlackSizeY * 2 / 10 * i + blackPoint.y;
+            float x = -halfBlackSizeX + squareSizeX / 2 + halfBlackSizeX * 2 / ColNum * j + blackPoint.x;
+            float y = -halfBlackSizeY + squareSizeY / 2 + halfBlackSizeY * 2 / RowNum * i + blackPoint.y;
             return new Vector2(x, y);
         }
 
