@@ -91,12 +91,12 @@ namespace com.SoltaRix.gang
         {
             // This key must match the one in ReadHighestScore. A device with nothing saved reads
             // 0.
-            PlayerPrefs.SetInt("HighestScore", HistoryHighestScore);
+            PlayerPrefs.SetInt(Constant.HighestScore, HistoryHighestScore);
         }
 
         public int ReadHighestScore()
         {
-            return PlayerPrefs.GetInt("HighestScore", 0);
+            return PlayerPrefs.GetInt(Constant.HighestScore, 0);
         }
 
          /// <summary>

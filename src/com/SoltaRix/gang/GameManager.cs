@@ -117,10 +117,10 @@ namespace com.SoltaRix.gang {
             m_LeaveStarList = new ArrayList();
             m_SelectedStarList = new Queue<GameObject>();
 
-            b_PlayMusic = PlayerPrefs.GetInt("PlayMusic", 1) == 1;
+            b_PlayMusic = PlayerPrefs.GetInt(Constant.PlayMusic, 1) == 1;
             PlayMusic(b_PlayMusic);
 
-            ClickMode = PlayerPrefs.GetInt("ClickMode", 1) == 1 ? EClickMode.OneClick : EClickMode.TwoClick;
+            ClickMode = PlayerPrefs.GetInt(Constant.ClickMode, 1) == 1 ? EClickMode.OneClick : EClickMode.TwoClick;
 
             ResetHightestScore();
 

@@ -38,10 +38,10 @@ namespace com.SoltaRix.gang
             }
 
             // PlayMusic defaults to 1, so sound is on until the player turns it off.
-            m_Tog_Sound.isOn = PlayerPrefs.GetInt("PlayMusic", 1) == 1;
+            m_Tog_Sound.isOn = PlayerPrefs.GetInt(Constant.PlayMusic, 1) == 1;
             // ClickMode is stored as 1 or 2, and the toggle is on only for 2. With no saved value
             // it is 1, so the toggle starts off.
-            m_Tog_Mode.isOn = PlayerPrefs.GetInt("ClickMode", 1) == 2;
+            m_Tog_Mode.isOn = PlayerPrefs.GetInt(Constant.ClickMode, 1) == 2;
 
             // The banner is shown while this panel is open and hidden in OnHide. The null check
             // lets the panel work when no ad object exists.
@@ -93,14 +93,14 @@ namespace com.SoltaRix.gang
 
         public void OnClickSound()
         {
-            PlayerPrefs.SetInt("PlayMusic", m_Tog_Sound.isOn ? 1 : 0);
+            PlayerPrefs.SetInt(Constant.PlayMusic, m_Tog_Sound.isOn ? 1 : 0);
             m_GameManager.PlayMusic(m_Tog_Sound.isOn);
         }
 
         public void OnClickMode()
         {
             // Writes the same 1/2 encoding that OnShow reads: 2 means TwoClick, 1 means OneClick.
-            PlayerPrefs.SetInt("ClickMode", m_Tog_Mode.isOn ? 2 : 1);
+            PlayerPrefs.SetInt(Constant.ClickMode, m_Tog_Mode.isOn ? 2 : 1);
             if (m_Tog_Mode.isOn)
             {
                 GameManager.ClickMode = EClickMode.TwoClick;
