@@ -49,7 +49,7 @@ namespace com.SoltaRix.gang {
         /// </summary>
         private GameObject[,] m_StarMatrix;//放置物体的二维数组
         private DataManager m_DataManager;//数据类实例
-        private int m_StartCount;//消除物体的预制体个数
+        private int m_StarCount;//消除物体的预制体个数
 
         private bool b_IsPass;//是否通过
 
@@ -129,7 +129,7 @@ namespace com.SoltaRix.gang {
             GetBlackBgSize();
 
             b_Clickable = false;
-            m_StartCount = starPrefabs.Length;
+            m_StarCount = starPrefabs.Length;
         }
 
         // Use this for initialization
@@ -259,7 +259,7 @@ namespace com.SoltaRix.gang {
         public IEnumerator InitStarsMatrix(float delaySeconds) {
             for (int i = 0; i < RowNum; i++) {
                 for (int j = 0; j < ColNum; j++) {
-                    int color = UnityEngine.Random.Range(0, m_StartCount);
+                    int color = UnityEngine.Random.Range(0, m_StarCount);
                     GameObject go = StarPool.CreateItem(color, starPrefabs[color], (starGo) => {
                         starGo.transform.SetParent(this.transform);
 
@@ -617,7 +617,6 @@ namespace com.SoltaRix.gang {
         /// <returns></returns>
         private bool IsEnded() {
             m_LeaveStarList.Clear();
-            bool isEnded = true;
             //获取整个九宫格的颜色数据
             for (int i = 0; i < RowNum; i++) {
                 for (int j = 0; j < ColNum; j++) {
@@ -659,7 +658,7 @@ namespace com.SoltaRix.gang {
                 }
             }
 
-            return isEnded;
+            return true;
         }
 
         /// <summary>
