@@ -134,9 +134,9 @@ namespace com.SoltaRix.gang {
 
         // Use this for initialization
         private void Start() {
-            // A sleep timeout of -1 keeps the screen from dimming during play.
+            // NeverSleep keeps the screen from dimming during play.
             Application.runInBackground = true;
-            Screen.sleepTimeout = -1;
+            Screen.sleepTimeout = SleepTimeout.NeverSleep;
             OnInit();
         }
 
